@@ -17,10 +17,10 @@ namespace DORTATEC.Integration
         protected DORTATEC.DORTATECControls.DORTATECTableControlItem btnSave;
         private TextBox textBoxPort;
         private TextBox textBoxUserName;
-        private Label labelChannel;
-        private Label label17;
+        private Label labelUserName;
+        private Label labelPort;
         private TextBox textBoxPass;
-        private Label label15;
+        private Label labelPass;
 
         protected override void Dispose(bool disposing)
         {
@@ -36,10 +36,10 @@ namespace DORTATEC.Integration
             this.btnSave = new DORTATEC.DORTATECControls.DORTATECTableControlItem();
             this.textBoxPort = new System.Windows.Forms.TextBox();
             this.textBoxUserName = new System.Windows.Forms.TextBox();
-            this.labelChannel = new System.Windows.Forms.Label();
-            this.label17 = new System.Windows.Forms.Label();
+            this.labelUserName = new System.Windows.Forms.Label();
+            this.labelPort = new System.Windows.Forms.Label();
             this.textBoxPass = new System.Windows.Forms.TextBox();
-            this.label15 = new System.Windows.Forms.Label();
+            this.labelPass = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // txtAddress
@@ -201,27 +201,27 @@ namespace DORTATEC.Integration
             this.textBoxUserName.TabIndex = 115;
             this.textBoxUserName.Text = "admin";
             // 
-            // labelChannel
+            // labelUserName
             // 
-            this.labelChannel.AutoSize = true;
-            this.labelChannel.ForeColor = System.Drawing.Color.FromArgb(70, 70, 70);
-            this.labelChannel.Location = new System.Drawing.Point(23, 284);
-            this.labelChannel.Name = "labelChannel";
-            this.labelChannel.Size = new System.Drawing.Size(53, 12);
-            this.labelChannel.TabIndex = 118;
-            this.labelChannel.Text = "用户名：";
-            this.labelChannel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.labelUserName.AutoSize = true;
+            this.labelUserName.ForeColor = System.Drawing.Color.FromArgb(70, 70, 70);
+            this.labelUserName.Location = new System.Drawing.Point(23, 284);
+            this.labelUserName.Name = "labelUserName";
+            this.labelUserName.Size = new System.Drawing.Size(53, 12);
+            this.labelUserName.TabIndex = 118;
+            this.labelUserName.Text = "用户名：";
+            this.labelUserName.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
-            // label17
+            // labelPort
             // 
-            this.label17.AutoSize = true;
-            this.label17.ForeColor = System.Drawing.Color.FromArgb(70, 70, 70);
-            this.label17.Location = new System.Drawing.Point(23, 256);
-            this.label17.Name = "label17";
-            this.label17.Size = new System.Drawing.Size(53, 12);
-            this.label17.TabIndex = 119;
-            this.label17.Text = "端口号：";
-            this.label17.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.labelPort.AutoSize = true;
+            this.labelPort.ForeColor = System.Drawing.Color.FromArgb(70, 70, 70);
+            this.labelPort.Location = new System.Drawing.Point(23, 256);
+            this.labelPort.Name = "labelPort";
+            this.labelPort.Size = new System.Drawing.Size(53, 12);
+            this.labelPort.TabIndex = 119;
+            this.labelPort.Text = "端口号：";
+            this.labelPort.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
             // textBoxPass
             // 
@@ -232,16 +232,16 @@ namespace DORTATEC.Integration
             this.textBoxPass.TabIndex = 116;
             this.textBoxPass.Text = "12345";
             // 
-            // label15
+            // labelPass
             // 
-            this.label15.AutoSize = true;
-            this.label15.ForeColor = System.Drawing.Color.FromArgb(70, 70, 70);
-            this.label15.Location = new System.Drawing.Point(35, 314);
-            this.label15.Name = "label15";
-            this.label15.Size = new System.Drawing.Size(41, 12);
-            this.label15.TabIndex = 117;
-            this.label15.Text = "密码：";
-            this.label15.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.labelPass.AutoSize = true;
+            this.labelPass.ForeColor = System.Drawing.Color.FromArgb(70, 70, 70);
+            this.labelPass.Location = new System.Drawing.Point(35, 314);
+            this.labelPass.Name = "labelPass";
+            this.labelPass.Size = new System.Drawing.Size(41, 12);
+            this.labelPass.TabIndex = 117;
+            this.labelPass.Text = "密码：";
+            this.labelPass.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
             // IPInterComHKConfig
             // 
@@ -249,15 +249,15 @@ namespace DORTATEC.Integration
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.textBoxPort);
             this.Controls.Add(this.textBoxUserName);
-            this.Controls.Add(this.labelChannel);
-            this.Controls.Add(this.label17);
+            this.Controls.Add(this.labelUserName);
+            this.Controls.Add(this.labelPort);
             this.Controls.Add(this.textBoxPass);
-            this.Controls.Add(this.label15);
+            this.Controls.Add(this.labelPass);
             this.Controls.Add(this.btnSave);
             this.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
             this.Name = "IPInterComHKConfig";
             this.Size = new System.Drawing.Size(292, 370);
-            this.Load += new System.EventHandler(this.AnCameraConfig_Load);
+            this.Load += new System.EventHandler(this.IPInterComHKConfig_Load);
             this.Controls.SetChildIndex(this.cmbDept, 0);
             this.Controls.SetChildIndex(this.labelZuoBiao, 0);
             this.Controls.SetChildIndex(this.labelhengzuobiao, 0);
@@ -286,10 +286,10 @@ namespace DORTATEC.Integration
             this.Controls.SetChildIndex(this.txtAddress, 0);
             this.Controls.SetChildIndex(this.cmbInterfaceName, 0);
             this.Controls.SetChildIndex(this.btnSave, 0);
-            this.Controls.SetChildIndex(this.label15, 0);
+            this.Controls.SetChildIndex(this.labelPass, 0);
             this.Controls.SetChildIndex(this.textBoxPass, 0);
-            this.Controls.SetChildIndex(this.label17, 0);
-            this.Controls.SetChildIndex(this.labelChannel, 0);
+            this.Controls.SetChildIndex(this.labelPort, 0);
+            this.Controls.SetChildIndex(this.labelUserName, 0);
             this.Controls.SetChildIndex(this.textBoxUserName, 0);
             this.Controls.SetChildIndex(this.textBoxPort, 0);
             this.ResumeLayout(false);
@@ -388,7 +388,7 @@ namespace DORTATEC.Integration
             }
         }
 
-        private void AnCameraConfig_Load(object sender, EventArgs e)
+        private void IPInterComHKConfig_Load(object sender, EventArgs e)
         {
             try
             {
