@@ -73,8 +73,7 @@ namespace DORTATEC.Integration
             {
                 // The clone's KW comes from GetNextIP(addressCode). If that throws, the base row
                 // is returned without it.
-                string str = CommonTools.GetNextIP(addressCode);
-                row["KW"] = str;
+                row["KW"] = CommonTools.GetNextIP(addressCode);
                 return row;
             }
             catch (Exception ex)
